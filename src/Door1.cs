@@ -1,5 +1,5 @@
 /*
- * Open sends the stored flag to the animator's isOpen parameter, then inverts it.
+ * Open inverts the stored flag, then sends it to the animator's isOpen parameter.
  */
 using PathCreation;
 using UnityEngine;
@@ -11,8 +11,8 @@ public class Door1 : MonoBehaviour
     public Animator _animator;
     public void Open()
     {
-        _animator.SetBool ( "isOpen", _isOpen);
         _isOpen = ! _isOpen;
+        _animator.SetBool ( "isOpen", _isOpen);
     }
 
 }

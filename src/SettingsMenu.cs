@@ -36,7 +36,7 @@ public class SettingsMenu : MonoBehaviour
     }
     public void SetVolume(float volume)
     {
-        
+        audioMixer.SetFloat("volume", volume);
     }
     public void SetFullscreen(bool isFullscreen)
     {
