@@ -60,6 +60,7 @@ namespace UnityEngine
             }
             go.transform.parent?.children.Remove(go.transform);
             Engine.objects.Remove(go);
+            Engine.components.RemoveAll(c => c.gameObject == go);
             go.destroyed = true;
         }
     }
@@ -93,6 +94,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new() => (T)Engine.Add(this, new T());
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>()
         {
@@ -213,6 +215,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Component> components = new List<Component>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static bool building;
         internal static MonoBehaviour current;
@@ -242,12 +245,14 @@ namespace UnityEngine
             building = false;
             foreach (var root in objects.Where(o => o.transform.parent == null && o.activeInHierarchy).ToList()) Activate(root, true);
             Print($"scene {sceneName} loaded");
+            // No input reaches a loaded scene before its first frame has started the scripts.
+            Starts();
         }
 
         /// <summary>One frame of 0.02 s: Start, FixedUpdate, physics, Update, coroutines, LateUpdate, OnGUI.</summary>
         public static void Frame()
         {
-            Each("Start", m => !m.started && (m.started = true));
+            Starts();
             Each("FixedUpdate");
             Physics.Step();
             Each("Update");
@@ -266,11 +271,13 @@ namespace UnityEngine
             for (int i = (int)MathF.Round(seconds / Time.deltaTime); i > 0 && !quit; i--) Frame();
         }
 
+        static void Starts() => Each("Start", m => !m.started && (m.started = true));
+
         static bool Runs(MonoBehaviour m) => !m.destroyed && m.enabled && m.gameObject.activeInHierarchy;
 
         static void Each(string message, Func<MonoBehaviour, bool> when = null)
         {
-            foreach (var m in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
+            foreach (var m in components.OfType<MonoBehaviour>().ToList())
                 if (Runs(m) && (when == null || when(m))) Call(m, message);
         }
 
@@ -296,6 +303,7 @@ namespace UnityEngine
             c.gameObject = go;
             c.name = go.name;
             go.components.Add(c);
+            if (c is not Transform) components.Add(c);
             if (c is MonoBehaviour m && !building && go.activeInHierarchy) Wake(m);
             return c;
         }

@@ -77,7 +77,8 @@ namespace UnityEngine
         static float Wrap(float radians)
         {
             float a = radians * Mathf.Rad2Deg % 360;
-            return (a < 0 ? a + 360 : a) + 0f;
+            a = a < 0 ? a + 360 : a;
+            return a < 360 ? a + 0f : 0;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -20,20 +20,22 @@ namespace UnityEngine
     {
         public Vector3 size = Vector3.one;
 
-        // The world box around the turned and scaled corners.
+        // The world box around the turned and scaled box.
         internal override (Vector3 min, Vector3 max) Box()
         {
-            Vector3 min = default, max = default;
-            for (int i = 0; i < 8; i++)
+            var t = transform;
+            var rotation = t.rotation;
+            var half = Vector3.Scale(size / 2, t.localScale);
+            Vector3 extent = default;
+            for (int j = 0; j < 3; j++)
             {
-                var p = transform.TransformPoint(center + Vector3.Scale(size / 2, new Vector3((i & 1) * 2 - 1, (i & 2) - 1, (i & 4) / 2 - 1)));
-                for (int k = 0; k < 3; k++)
-                {
-                    min[k] = i == 0 ? p[k] : Mathf.Min(min[k], p[k]);
-                    max[k] = i == 0 ? p[k] : Mathf.Max(max[k], p[k]);
-                }
+                var axis = Vector3.zero;
+                axis[j] = half[j];
+                axis = rotation * axis;
+                extent += new Vector3(Mathf.Abs(axis.x), Mathf.Abs(axis.y), Mathf.Abs(axis.z));
             }
-            return (min, max);
+            var middle = t.TransformPoint(center);
+            return (middle - extent, middle + extent);
         }
     }
 
@@ -91,14 +93,14 @@ namespace UnityEngine
         const float Gravity = 9.81f, Touch = 0.01f;
         internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> All() => Engine.objects.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+        static List<(Collider c, (Vector3 min, Vector3 max) box)> Boxes() =>
+            Engine.components.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).Select(c => (c, c.Box())).ToList();
 
         // How far a box can go along a motion, axis by axis (y first), before a solid box stops it.
-        internal static Vector3 Sweep(Collider self, Vector3 motion)
+        internal static Vector3 Sweep(Collider self, Vector3 motion, List<(Collider c, (Vector3, Vector3) box)> boxes = null)
         {
             var (min, max) = self.Box();
-            var solid = All().Where(c => !c.isTrigger && c.gameObject != self.gameObject).Select(c => c.Box()).ToList();
+            var solid = (boxes ?? Boxes()).Where(b => !b.c.isTrigger && b.c.gameObject != self.gameObject).Select(b => b.box).ToList();
             foreach (int k in new[] { 1, 0, 2 })
             {
                 float m = motion[k], mid = (min[k] + max[k]) / 2;
@@ -118,23 +120,24 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            foreach (var body in Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null && !b.isKinematic).ToList())
+            var boxes = Boxes();
+            foreach (var body in Engine.components.OfType<Rigidbody>().Where(b => !b.isKinematic && b.gameObject.activeInHierarchy).ToList())
             {
                 if (body.useGravity) body.velocity.y -= Gravity * Time.deltaTime;
                 var want = body.velocity * Time.deltaTime;
-                var moved = body.GetComponent<Collider>() is Collider c ? Sweep(c, want) : want;
+                var moved = body.GetComponent<Collider>() is Collider c ? Sweep(c, want, boxes) : want;
                 for (int k = 0; k < 3; k++)
                     if (moved[k] != want[k]) body.velocity[k] = 0;
                 body.position += moved;
             }
 
-            var all = All();
+            boxes = Boxes();
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
-                    if (all[i].gameObject != all[j].gameObject && Overlap(all[i].Box(), all[j].Box())) now.Add((all[i], all[j]));
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                    if (boxes[i].c.gameObject != boxes[j].c.gameObject && Overlap(boxes[i].box, boxes[j].box)) now.Add((boxes[i].c, boxes[j].c));
             foreach (var pair in now) Send(pair, touching.Contains(pair) ? "Stay" : "Enter");
-            foreach (var pair in touching.Where(p => !now.Contains(p) && all.Contains(p.Item1) && all.Contains(p.Item2))) Send(pair, "Exit");
+            foreach (var pair in touching.Where(p => !now.Contains(p) && boxes.Any(b => b.c == p.Item1) && boxes.Any(b => b.c == p.Item2))) Send(pair, "Exit");
             touching = now;
         }
 
@@ -168,9 +171,8 @@ namespace UnityEngine
         {
             hitInfo = default;
             var d = direction.normalized;
-            foreach (var c in All().Where(c => !c.isTrigger))
+            foreach (var (c, (a, b)) in Boxes().Where(b => !b.c.isTrigger))
             {
-                var (a, b) = c.Box();
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 for (int k = 0; k < 3; k++)
                 {
