@@ -204,6 +204,7 @@ public static class Scenes
         Box(ladder, new Vector3(2, 5, 2), true);
         Box(Obj("pos1", new Vector3(x + 10, 1, -8), null, "pos1"), new Vector3(2, 2, 2), true);
         controller.pos2 = Obj("pos2", new Vector3(x + 10, 1, -16)).transform;
+        controller.pos2.rotation = player.transform.rotation;
         var door = Obj("Door", new Vector3(x, 1.5f, -10));
         Box(door, new Vector3(2, 3, 0.2f));
         door.AddComponent<Door1>()._animator = door.AddComponent<Animator>();
