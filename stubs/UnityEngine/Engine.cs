@@ -44,7 +44,7 @@ namespace UnityEngine
                 Engine.CopyFields(from, to, map);
             if (parent != null) root.transform.parent = parent;
             Engine.building = building;
-            if (!building) Engine.Activate(root, true);
+            if (!building && root.activeInHierarchy) Engine.Activate(root, true);
             return (T)map[original];
         }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None, Space, LeftShift, LeftControl, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0, Mouse1, Mouse2
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0, Mouse1
     }
 
     public static class Input
@@ -52,7 +52,6 @@ namespace UnityEngine
     public struct Resolution
     {
         public int width, height, refreshRate;
-        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
     public static class Screen
@@ -79,7 +78,7 @@ namespace UnityEngine
         public static void DeleteAll() => ints.Clear();
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
@@ -119,7 +118,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+    public enum AudioRolloffMode { Logarithmic }
 
     public class AudioClip : Object
     {

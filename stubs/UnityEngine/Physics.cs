@@ -59,30 +59,27 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Impulse }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public float mass = 1;
-        public bool useGravity = true, isKinematic, freezeRotation;
+        public bool useGravity = true, freezeRotation;
         public Vector3 position { get => transform.position; set => transform.position = value; }
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
     }
 
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
         public Transform transform => collider.transform;
         public Rigidbody rigidbody => collider.GetComponent<Rigidbody>();
@@ -121,7 +118,7 @@ namespace UnityEngine
         internal static void Step()
         {
             var boxes = Boxes();
-            foreach (var body in Engine.components.OfType<Rigidbody>().Where(b => !b.isKinematic && b.gameObject.activeInHierarchy).ToList())
+            foreach (var body in Engine.components.OfType<Rigidbody>().Where(b => b.gameObject.activeInHierarchy).ToList())
             {
                 if (body.useGravity) body.velocity.y -= Gravity * Time.deltaTime;
                 var want = body.velocity * Time.deltaTime;
@@ -186,7 +183,7 @@ namespace UnityEngine
                     exit = Mathf.Min(exit, Mathf.Max(u, v));
                 }
                 if (enter > 0 && enter <= exit && enter <= maxDistance && (hitInfo.collider == null || enter < hitInfo.distance))
-                    hitInfo = new RaycastHit { collider = c, distance = enter, point = origin + d * enter };
+                    hitInfo = new RaycastHit { collider = c, distance = enter };
             }
             return hitInfo.collider != null;
         }
