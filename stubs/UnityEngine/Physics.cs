@@ -93,17 +93,19 @@ namespace UnityEngine
         static List<(Collider c, (Vector3 min, Vector3 max) box)> Boxes() =>
             Engine.components.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).Select(c => (c, c.Box())).ToList();
 
-        // How far a box can go along a motion, axis by axis (y first), before a solid box stops it.
+        // How far a box can go along a motion, axis by axis (y first), before a solid box stops it. A box
+        // stops it only on the side that the motion heads to, judged by the centres, so a floor that it
+        // sank into pushes it back up.
         internal static Vector3 Sweep(Collider self, Vector3 motion, List<(Collider c, (Vector3, Vector3) box)> boxes = null)
         {
             var (min, max) = self.Box();
             var solid = (boxes ?? Boxes()).Where(b => !b.c.isTrigger && b.c.gameObject != self.gameObject).Select(b => b.box).ToList();
             foreach (int k in new[] { 1, 0, 2 })
             {
+                int i = (k + 1) % 3, j = (k + 2) % 3;
                 float m = motion[k], mid = (min[k] + max[k]) / 2;
                 foreach (var (a, b) in solid)
                 {
-                    int i = (k + 1) % 3, j = (k + 2) % 3;
                     if (min[i] >= b[i] - Touch || max[i] <= a[i] + Touch || min[j] >= b[j] - Touch || max[j] <= a[j] + Touch) continue;
                     if (m > 0 && (a[k] + b[k]) / 2 > mid && a[k] - max[k] > -Touch) m = Mathf.Min(m, a[k] - max[k]);
                     if (m < 0 && (a[k] + b[k]) / 2 < mid) m = Mathf.Max(m, b[k] - min[k]);
