@@ -206,11 +206,11 @@ public class RunTests : Play
     }
 
     [Theory]
-    [InlineData("Zad1", 254, -10, true)]
-    [InlineData("Zad1", 254, 10, false)]
-    [InlineData("Pered1", 108, 10, true)]
-    [InlineData("Pered1", 108, -10, false)]
-    public void CouplersFeedTheTrainsSpeedToTheWagonsOneWayEach(string coupler, float distance, float acceleration, bool feeds)
+    [InlineData(254, -10, true)] // Zad1 at the back touches wagon 6
+    [InlineData(254, 10, false)]
+    [InlineData(108, 10, true)] // Pered1 at the front touches wagon 1
+    [InlineData(108, -10, false)]
+    public void CouplersFeedTheTrainsSpeedToTheWagonsOneWayEach(float distance, float acceleration, bool feeds)
     {
         Do("load SampleScene", $"set Pult acceleration {acceleration}", "wait 0.02");
         var train = Get<NewTramMovement>("Train");
