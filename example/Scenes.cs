@@ -36,9 +36,9 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Hidden(string name, Vector3 position = default, Transform parent = null)
+    static GameObject Hidden(string name)
     {
-        var go = Obj(name, position, parent);
+        var go = Obj(name);
         go.SetActive(false);
         return go;
     }
@@ -102,11 +102,10 @@ public static class Scenes
         return go;
     }
 
-    static KolesoScript Wheel(string tag, Transform vehicle, PathCreator[] tracks, PathCreator on, float distance)
+    static void Wheel(string tag, Transform vehicle, PathCreator[] tracks, PathCreator on, float distance)
     {
         var wheel = Obj(tag, new Vector3(0, -1, 0), vehicle, tag).AddComponent<KolesoScript>();
         (wheel.S1, wheel.S2, wheel.S3, wheel.S0, wheel.distanceTravelled) = (tracks[1], tracks[2], tracks[3], on, distance);
-        return wheel;
     }
 
     static void SampleScene()
