@@ -83,6 +83,7 @@ public static class Scenes
         settings.qualityDropdown = Obj("QualityDropdown", default, menu.G.transform).AddComponent<TMP_Dropdown>();
         settings.qualityDropdown.AddOptions(new List<string> { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" });
         settings.qualityDropdown.onValueChanged.AddListener(settings.SetQuality);
+        settings.resolutionDropdown.onValueChanged.AddListener(settings.SetResolution);
     }
 
     static PathCreator Track(string name, params Vector3[] points)

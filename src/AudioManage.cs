@@ -2,9 +2,9 @@
  * Plays named sound clips on a schedule driven by frame-time counters. Awake gives each Sound its
  * own AudioSource, and Play looks a clip up by name. While the Dolznosti flag aktive is set,
  * Update advances Timer and also reads the time7 and time8 counters of the Upravlen found by the
- * Pult tag. Each cue fires on every frame that falls inside the one-second window after its mark.
- * While PlayScene is set, a second timer runs the scene's numbered lines and shows the flagis
- * object from 3 to 54 seconds.
+ * Pult tag. Each cue calls Play on every frame that falls inside the one-second window after its
+ * mark, and Play starts a clip only when it is not already playing. While PlayScene is set, a
+ * second timer runs the scene's numbered lines and shows the flagis object from 3 to 54 seconds.
  */
 using System;
 using UnityEngine;
@@ -53,7 +53,8 @@ public class AudioManage : MonoBehaviour {
         if (Sound == null)
             return;
 
-        Sound.AudioSource.Play();
+        if (!Sound.AudioSource.isPlaying)
+            Sound.AudioSource.Play();
     }
 
     void Start()
@@ -69,7 +70,7 @@ public class AudioManage : MonoBehaviour {
             Timer = Timer + Time.deltaTime;
 
             // For example, Timer passes 30 at about frame 1800 at 60 fps, and Play is then called
-            // on each frame until it reaches 31.
+            // on each frame until it reaches 31; only the first call starts the clip.
             if(Timer > 30 && Timer < 31)
             {
                 Play("manevr");
@@ -102,7 +103,8 @@ public class AudioManage : MonoBehaviour {
             {
                 Play("otptav_st_un");
             }
-            if (_upravlen.time7 > 570)
+            // time7 stops just past 570, where time8 starts, so time8 bounds this window.
+            if (_upravlen.time7 > 570 && _upravlen.time8 < 1)
             {
                 Play("pribit_st_dv");
             }

@@ -87,7 +87,7 @@ public class NewTramMovement : MonoBehaviour
         {
             if (speed > 0)
                 acceleration -= 10f;
-            if (speed >= -0.2f)
+            else if (speed >= -0.2f)
                 acceleration -= 5f;
         }
         if (acceleration == -1 && speed < -0)
@@ -102,7 +102,7 @@ public class NewTramMovement : MonoBehaviour
         {
             if (speed < -0)
                 acceleration += 10f;
-            if (speed <= 0.2f)
+            else if (speed <= 0.2f)
                 acceleration += 5f;
         }
     }

@@ -1,7 +1,8 @@
 /*
  * Coupler trigger that feeds the train's speed into SpeedVagons. While touching an object tagged
  * AP it copies the train speed only when it is positive. With Scepka set, it copies the speed on
- * every trigger tick and every frame. Connect tracks whether any trigger is being touched.
+ * every trigger tick and every frame. Connect tracks whether any trigger is being touched, and
+ * Scepka is cleared while it is false.
  */
 using UnityEngine;
 
@@ -34,7 +35,7 @@ private void OnTriggerExit(Collider other) {Connect = false;}
 private void Update() {
 if(Connect == false)
 {
-if(Scepka == false)
+if(Scepka == true)
 {
 Scepka = false;
 }

@@ -138,7 +138,10 @@ public class PlayerController : MonoBehaviour
         _camera = GetComponentInChildren<Camera>();
 
         _defaultHeight = _characterController.height;
+    }
 
+    private void OnEnable()
+    {
         // These handlers are subscribed here and removed again in OnDisable.
         _playerInput.Crouch += OnCrouch;
         _playerInput.Jump += OnJump;
@@ -343,6 +346,7 @@ public class PlayerController : MonoBehaviour
             dolznosti.UiObject4.SetActive(false);
             dolznosti.PlayScene = true;
             _isInScene = true;
+            _sceneTimer = 0;
         }
     }
 

@@ -32,7 +32,7 @@ public class RotationController : MonoBehaviour
         }
         else
         { newRotation = 0; }
-        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, newRotation);
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z + newRotation);
 
 
 

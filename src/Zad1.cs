@@ -1,7 +1,7 @@
 /*
  * Coupler trigger that reacts to reverse motion: while touching an object tagged AP, it copies the
  * train speed into SpeedVagons only when it is negative. With Scepka set, the speed is copied
- * every frame. Connect follows trigger contact and exit.
+ * every frame. Connect follows trigger contact and exit, and Scepka is cleared while it is false.
  */
 using UnityEngine;
 
@@ -35,7 +35,7 @@ private void OnTriggerExit(Collider other) {Connect = false;}
 private void Update() {
 if(Connect == false)
 {
-if(Scepka == false)
+if(Scepka == true)
 {
 Scepka = false;
 }

@@ -10,7 +10,7 @@ public class krutilki : MonoBehaviour
     {
         angle += Time.deltaTime * speedd;
 
-        Vector3 euler = transform.eulerAngles;
+        Vector3 euler = transform.localEulerAngles;
         euler.z = angle;
 
         transform.localRotation = Quaternion.Euler(euler);

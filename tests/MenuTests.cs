@@ -46,17 +46,20 @@ public class MenuTests : Play
         Assert.Equal(3, QualitySettings.level);
         Assert.False(Screen.fullScreen);
 
-        Do("click SettingsMenu SetVolume -20", "set QualityDropdown value 5", "set ResolutionDropdown value 0",
+        Do("click SettingsMenu SetVolume -20", "set QualityDropdown value 5", "set ResolutionDropdown value 2",
             "click SettingsMenu SetFullscreen true", "click SettingsMenu SaveSettings");
         Get<SettingsMenu>("SettingsMenu").audioMixer.GetFloat("volume", out float volume);
         Assert.Equal(-20, volume);
         Assert.Equal(5, QualitySettings.level);
+        Assert.Equal(2560, Screen.width);
 
         QualitySettings.SetQualityLevel(0);
         Screen.fullScreen = false;
+        Screen.currentResolution = Screen.resolutions[1];
         Do("load Glav Meny");
         Assert.Equal(5, QualitySettings.level);
-        Assert.Equal(0, Get<TMP_Dropdown>("ResolutionDropdown").value);
+        Assert.Equal(2, Get<TMP_Dropdown>("ResolutionDropdown").value);
+        Assert.Equal(2560, Screen.width);
         Assert.True(Screen.fullScreen);
     }
 }

@@ -199,6 +199,9 @@ public class PlayerTests : Play
     public void CamerasFollowOrbitSpinAndRoll()
     {
         var player = Stand(X + 5, 1, -5);
+        var panel = new GameObject("Panel").transform;
+        At("Krutilka").parent = panel;
+        panel.eulerAngles = new Vector3(0, 90, 0);
         Do("wait 0.02");
         Assert.Equal((player.position + new Vector3(0, 5, 0)).ToString(), At("CamFollow").position.ToString());
 
@@ -211,11 +214,11 @@ public class PlayerTests : Play
         var orbit = At("OrbitCamera");
         Assert.Equal((player.position - orbit.forward * 10 + Vector3.up * 5).ToString(), orbit.position.ToString());
 
-        // 1 + 1000 degrees a second for the 10.82 s since the scene loaded, less 30 turns.
-        Assert.Equal(21, At("Krutilka").eulerAngles.z, 1);
-        Do("set Roll currentRotation 92", "wait 0.02");
-        Assert.Equal(1, At("Roll").eulerAngles.z, 3);
+        // 1 + 1000 degrees a second for the 10.82 s since the scene loaded, less 30 turns, in the panel.
+        Assert.Equal("(0.00, 0.00, 21.00)", At("Krutilka").localEulerAngles.ToString());
+        Do("set Roll currentRotation 92", "wait 0.1");
+        Assert.Equal(5, At("Roll").eulerAngles.z, 3);
         Do("set Roll currentRotation 88", "wait 0.02");
-        Assert.Equal(359, At("Roll").eulerAngles.z, 3);
+        Assert.Equal(4, At("Roll").eulerAngles.z, 3);
     }
 }

@@ -36,11 +36,11 @@ public class RunTests : Play
 
         Do("click Respawn ProvodnikDolzn", "wait 31");
         Assert.Equal(1, Count("audio: manevr"));
+        Do("set Pult time7 569.9", "set Pult StopTime7 true", "wait 5");
+        Assert.Equal(1, Count("audio: pribit_st_dv"));
         Do("set Pult time8 120.5", "wait 0.1");
         Assert.Equal(1, Count("audio: provodnik"));
         Assert.True(Get<AudioManage>("Pult").Go);
-        Do("set Pult time7 571", "wait 5");
-        Assert.Equal(1, Count("audio: pribit_st_dv"));
     }
 
     [Fact]
@@ -124,8 +124,9 @@ public class RunTests : Play
 
     [Theory]
     [InlineData(3, 1, -5)]
-    [InlineData(5, 1, -10)]
+    [InlineData(5, 1, -5)]
     [InlineData(-2, -1, 5)]
+    [InlineData(-5, -1, 5)]
     [InlineData(2, -1, 2)]
     public void BrakingTurnsTheAccelerationAgainstTheMotion(float acceleration, float speed, float braked)
     {
@@ -221,9 +222,12 @@ public class RunTests : Play
     }
 
     [Fact]
-    public void ScepkaKeepsFeedingTheSpeedWithoutTouching()
+    public void ScepkaFeedsTheSpeedBothWaysWhileTouching()
     {
-        Do("load SampleScene", "set Pult acceleration 10", "set Zad1 Scepka true", "wait 1");
+        Do("load SampleScene", "set Pult acceleration 10", "wait 0.02");
+        var train = Get<NewTramMovement>("Train");
+        (train.S0, train.distanceTravelled) = (train.S3, 254);
+        Do("set Zad1 Scepka true", "wait 1");
         Assert.Equal(2, Get<SpeedVagons>("Pult").speedVagons);
         Assert.Equal(2, Get<VagonScript>("Vagon6").speed);
     }

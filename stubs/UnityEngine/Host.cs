@@ -61,6 +61,12 @@ namespace UnityEngine
         public static bool fullScreen;
         public static int width => currentResolution.width;
         public static int height => currentResolution.height;
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            currentResolution = new Resolution { width = width, height = height, refreshRate = currentResolution.refreshRate };
+            fullScreen = fullscreen;
+        }
     }
 
     public static class QualitySettings
@@ -137,11 +143,11 @@ namespace UnityEngine
 
         public bool isPlaying => Time.time < end;
 
-        // Starting a source that already plays restarts it without a new line.
+        // Each start prints a line, a restart of a source that still plays too.
         public void Play()
         {
             if (!clip) return;
-            if (!isPlaying) Engine.Print("audio: " + clip.name);
+            Engine.Print("audio: " + clip.name);
             end = Time.time + clip.length;
         }
     }
