@@ -207,28 +207,19 @@ public class RunTests : Play
     }
 
     [Theory]
-    [InlineData(254, -10, true)] // Zad1 at the back touches wagon 6
-    [InlineData(254, 10, false)]
-    [InlineData(108, 10, true)] // Pered1 at the front touches wagon 1
-    [InlineData(108, -10, false)]
-    public void CouplersFeedTheTrainsSpeedToTheWagonsOneWayEach(float distance, float acceleration, bool feeds)
+    [InlineData(254, -10, false, true)] // Zad1 at the back touches wagon 6
+    [InlineData(254, 10, false, false)]
+    [InlineData(254, 10, true, true)] // with Scepka Zad1 feeds either way while it touches
+    [InlineData(108, 10, false, true)] // Pered1 at the front touches wagon 1
+    [InlineData(108, -10, false, false)]
+    public void CouplersFeedTheTrainsSpeedToTheWagonsOneWayEachOrBothWithScepka(float distance, float acceleration, bool scepka, bool feeds)
     {
         Do("load SampleScene", $"set Pult acceleration {acceleration}", "wait 0.02");
         var train = Get<NewTramMovement>("Train");
         (train.S0, train.distanceTravelled) = (train.S3, distance);
-        Do("wait 0.5");
+        Do($"set Zad1 Scepka {scepka}", "wait 0.5");
         Assert.Equal(feeds ? train.speed : 0, Get<SpeedVagons>("Pult").speedVagons);
         Assert.Equal(feeds ? train.speed : 0, Get<VagonScript>("Vagon1").speed);
-    }
-
-    [Fact]
-    public void ScepkaFeedsTheSpeedBothWaysWhileTouching()
-    {
-        Do("load SampleScene", "set Pult acceleration 10", "wait 0.02");
-        var train = Get<NewTramMovement>("Train");
-        (train.S0, train.distanceTravelled) = (train.S3, 254);
-        Do("set Zad1 Scepka true", "wait 1");
-        Assert.Equal(2, Get<SpeedVagons>("Pult").speedVagons);
-        Assert.Equal(2, Get<VagonScript>("Vagon6").speed);
+        Assert.Equal(feeds ? train.speed : 0, Get<VagonScript>("Vagon6").speed);
     }
 }
