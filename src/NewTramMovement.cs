@@ -44,7 +44,7 @@ public class NewTramMovement : MonoBehaviour
 
         transform.rotation = S0.path.GetRotationAtDistance(distanceTravelled, EndOfPathInstruction.Stop);
         transform.position = S0.path.GetPointAtDistance(distanceTravelled, EndOfPathInstruction.Stop);
-        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z + 0);
+        transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
         transform.position = new Vector3(transform.position.x, transform.position.y + 1.75f, transform.position.z);
         acc = acceleration / 5;
         if (Strelka1 == true)
@@ -90,17 +90,17 @@ public class NewTramMovement : MonoBehaviour
             else if (speed >= -0.2f)
                 acceleration -= 5f;
         }
-        if (acceleration == -1 && speed < -0)
+        if (acceleration == -1 && speed < 0)
             acceleration += 6f;
-        if (acceleration == -2 && speed < -0)
+        if (acceleration == -2 && speed < 0)
             acceleration += 7f;
-        if (acceleration == -3 && speed < -0)
+        if (acceleration == -3 && speed < 0)
             acceleration += 8f;
-        if (acceleration == -4 && speed < -0)
+        if (acceleration == -4 && speed < 0)
             acceleration += 9f;
         if (acceleration == -5)
         {
-            if (speed < -0)
+            if (speed < 0)
                 acceleration += 10f;
             else if (speed <= 0.2f)
                 acceleration += 5f;

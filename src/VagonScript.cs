@@ -23,7 +23,7 @@ if(gameObject.tag == "vagon6"){distanceTravelled = 233.5f;S0 = S3;}}
 {if (gameObject.tag != "Train"){distanceTravelled += speed * Time.deltaTime;
 transform.rotation = S0.path.GetRotationAtDistance(distanceTravelled);
 transform.position = S0.path.GetPointAtDistance(distanceTravelled);
-transform.rotation = Quaternion.Euler( transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z + 0);
+transform.rotation = Quaternion.Euler( transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
 // Lifts the object 1.75 units above the path point.
 transform.position = new Vector3(transform.position.x, transform.position.y + 1.75f, transform.position.z);
 if(Strelka1){Strelka1Un();}
@@ -51,18 +51,18 @@ distanceTravelled = 992;}}
 public void Strelka1Un()
 {
 // The windows and landings interlock the same way: 0.7 exceeds 0.69, and 987.4 is below 987.5.
-if(distanceTravelled > 987.5f && (distanceTravelled < 989)){
+if(distanceTravelled > 987.5f && distanceTravelled < 989){
 if(S0 == S2){S0 = S3;
-distanceTravelled = (0.7f);}}
-if(distanceTravelled > 0 && (distanceTravelled < 0.69f)){
+distanceTravelled = 0.7f;}}
+if(distanceTravelled > 0 && distanceTravelled < 0.69f){
 if(S0 == S3){
 S0 = S2;
-distanceTravelled = (987.4f);}}}
+distanceTravelled = 987.4f;}}}
 public void Strelka2Un()
 {
-if(distanceTravelled > (369 - 0) && (distanceTravelled < (370 - 0))){
+if(distanceTravelled > 369 && distanceTravelled < 370){
 if(S0 == S3){
 S0 = S2;
 distanceTravelled = 1356;}}
-if(distanceTravelled > (1354) && (distanceTravelled < (1355))){if(S0 == S2){S0 = S3;
-distanceTravelled = (369);}}}}
+if(distanceTravelled > 1354 && distanceTravelled < 1355){if(S0 == S2){S0 = S3;
+distanceTravelled = 369;}}}}
