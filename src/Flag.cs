@@ -26,7 +26,7 @@ public class Flag : MonoBehaviour
         if (Input.GetKey(KeyCode.Alpha1) && A==true & Kt > 1 & B == false & C == false)
         {
             Kt = 0;
-            Flag1.position = new Vector3(1f,1f,1f);
+            Flag1.position = Vector3.one;
             A = !A;
             Flag3.SetActive(true);
         }
@@ -45,7 +45,7 @@ public class Flag : MonoBehaviour
         if (Input.GetKey(KeyCode.Alpha2) && B==true & Kt > 1 & A == false & C == false)
         {
             Kt = 0;
-            Flag2.position = new Vector3(1f, 1f, 1f);
+            Flag2.position = Vector3.one;
             B = !B;
             Flag4.SetActive(true);
         }
@@ -59,13 +59,13 @@ public class Flag : MonoBehaviour
         {
             Kt = 0;
             Flag6.position = AttachFlag.position;
-            Flag1.position = new Vector3(1f, 1f, 1f);
+            Flag1.position = Vector3.one;
             C = !C;
         }
         if (Input.GetKey(KeyCode.E) && A == true & Kt > 1 & C == true)
         {
             Kt = 0;
-            Flag6.position = new Vector3(1f, 1f, 1f);
+            Flag6.position = Vector3.one;
             Flag1.position = AttachFlag.position;
             C = !C;
         }
@@ -75,13 +75,13 @@ public class Flag : MonoBehaviour
         {
             Kt = 0;
             Flag7.position = AttachFlag.position;
-            Flag2.position = new Vector3(1f, 1f, 1f);
+            Flag2.position = Vector3.one;
             C = !C;
         }
         if (Input.GetKey(KeyCode.E) && B == true & Kt > 1 & C == true)
         {
             Kt = 0;
-            Flag7.position = new Vector3(1f, 1f, 1f);
+            Flag7.position = Vector3.one;
             Flag2.position = AttachFlag.position;
             C = !C;
         }
