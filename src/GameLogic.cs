@@ -45,8 +45,8 @@ public class GameLogic : MonoBehaviour
             Speed3 += Time.deltaTime;
             Speed1 = Time.deltaTime *2;
             Speed2 = Time.deltaTime *4;
-            E.position = E.position += new Vector3(Speed1,0,0);
-            E.localScale = E.localScale += new Vector3(Speed2,0,0);
+            E.position += new Vector3(Speed1,0,0);
+            E.localScale += new Vector3(Speed2,0,0);
             if (Speed3 > 10)
             {
                 SceneManager.LoadScene("SampleScene");

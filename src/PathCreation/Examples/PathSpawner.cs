@@ -21,7 +21,7 @@ namespace PathCreation.Examples
             foreach (Transform point in spawnPoints)
             {
                 PathCreator creator = Instantiate(pathPrefab, point.position, point.rotation);
-                PathFollower follower = Instantiate(followerPrefab) as PathFollower;
+                PathFollower follower = Instantiate(followerPrefab);
                 // Set before the follower's Start runs, so the follower subscribes to path
                 // changes.
                 follower.pathCreator = creator;
