@@ -48,13 +48,13 @@ public class AudioManage : MonoBehaviour {
     {
 
         // This is a linear search by exact name; an unknown name makes Play do nothing.
-        Sound Sound = Array.Find(Sounds, Sound => Sound.name == SoundName);
+        Sound sound = Array.Find(Sounds, s => s.name == SoundName);
 
-        if (Sound == null)
+        if (sound == null)
             return;
 
-        if (!Sound.AudioSource.isPlaying)
-            Sound.AudioSource.Play();
+        if (!sound.AudioSource.isPlaying)
+            sound.AudioSource.Play();
     }
 
     void Start()

@@ -61,11 +61,11 @@ public class Upravlen : MonoBehaviour
     }
     public void FixedUpdate()
     {
-        foreach (var IIsettingaks in IISettings)
+        foreach (var IIsetting in IISettings)
         {
-            if (IIsettingaks.number == i)
+            if (IIsetting.number == i)
             {
-                _setting = IIsettingaks;
+                _setting = IIsetting;
                 _IIStart = _setting.sushestvo.transform.position;
                 _IIStop = _setting.pos[0].position;
                 _IIObj = _setting.sushestvo.transform.position;
